@@ -65,8 +65,8 @@ namespace CLMDevice
 			_timer.Tick += TimerTick;
 
 			_timeInterval = timerInterval;
-			// Each request is terminated with the platform newline, CRLF on Windows.
-			_getDataCommand = String.Format("{0}{1}", _getDataCommand, Environment.NewLine);
+			// Each request is terminated with CRLF.
+			_getDataCommand = String.Format("{0}\r\n", _getDataCommand);
 			_ipAddress = ipAddress;
 			DeviceType = deviceType;
 			DeviceName = deviceName;
@@ -452,17 +452,13 @@ namespace CLMDevice
 					}
 				}
 				if (string.IsNullOrEmpty(_logFileName)) return;
-				// A line on which the header is written is not itself logged; the data of that
-				// reading is dropped.
+				// A new file gets the header before the first line.
 				if (bColumn )
 				{
 					File.AppendAllText(_logFileName, _deviceControlHelper.GetColumnNames() + "\n");
 					bColumn = false;
 				}
-				else
-				{
-					File.AppendAllText(_logFileName, data + "\n");
-				}
+				File.AppendAllText(_logFileName, data + "\n");
 			}
 			catch (Exception exception)
 			{
