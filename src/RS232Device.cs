@@ -423,16 +423,19 @@ namespace CLMDevice
 
             var newListValue = new List<string>();
             // Unblock records are re-split so that fields end up semicolon-separated with comma
-            // decimals. Each column then takes the field at its configured block index, so a
-            // record shorter than the largest index throws.
+            // decimals; field 0, the date, keeps its dots. Each column then takes the field at its
+            // configured block index, so a record shorter than the largest index throws.
             if (_strDataDataTransmissionMode == DataTransmissionMode.UnBlock)
             {
                 data = data.Replace(',', ';');
-                data = data.Replace('.', ',');
                 dataArray = data.Split(new string[] {";"}, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 1; i < dataArray.Length; i++)
+                {
+                    dataArray[i] = dataArray[i].Replace('.', ',');
+                }
                 for (int i = 0; i < _deviceControl.DataListView.Columns.Count; i++)
                 {
-                    newListValue.Add(dataArray[_conReader.GetBlockIndex(DeviceRealName, _deviceControl.DataListView.Columns[i].Text.Trim())].Replace('.', ','));
+                    newListValue.Add(dataArray[_conReader.GetBlockIndex(DeviceRealName, _deviceControl.DataListView.Columns[i].Text.Trim())]);
                 }
             }
             else
@@ -543,10 +546,8 @@ namespace CLMDevice
                         // equal to a limit, takes BtwColor.
                         if (_dcOfValues.ContainsKey(lviItem.SubItems[0].Text))
                         {
-                            // The comma is turned back into a dot before conversion here. Under a
-                            // comma-decimal culture the dot is read as a group separator, so "1,5"
-                            // becomes "1.5" and then 15.
-                            value = Convert.ToDouble(lviItem.SubItems[1].Text.Replace(',', '.'));
+                            // The value has a comma decimal, like min and max above.
+                            value = Convert.ToDouble(lviItem.SubItems[1].Text);
                             minValue = _dcOfValues[lviItem.SubItems[0].Text].MinValue;
                             maxValue = _dcOfValues[lviItem.SubItems[0].Text].MaxValue;
                             if (value < minValue)
@@ -655,8 +656,7 @@ namespace CLMDevice
                     case DataTransmissionMode.UnBlock:
                         if (!string.IsNullOrEmpty(_strCSVFileName))
                         {
-                            // When the file does not exist yet, only the header line is written.
-                            // The reading that triggered it is not logged.
+                            // A new file gets the header line first.
                             if (!File.Exists(_strCSVFileName))
                             {
                                 File.AppendAllText(_strCSVFileName ?? "",
@@ -664,12 +664,9 @@ namespace CLMDevice
                                                                  , Environment.NewLine));
                                 bColumn = false;
                             }
-                            else
-                            {
-                                // The record is written as received, before it is parsed. A record
-                                // too short to plot is still logged.
-                                File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", data, Environment.NewLine));
-                            }
+                            // The record is written as received, before it is parsed. A record
+                            // too short to plot is still logged.
+                            File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", data, Environment.NewLine));
                         }
 
                         char serDelemiter = '.';
@@ -698,8 +695,8 @@ namespace CLMDevice
                         foreach (string s in GraphValueList)
                         {
                             // One value per checked quantity, in GraphValueList order, which is
-                            // the series order passed to the graph.
-                            _dataArrayList.Add(Convert.ToDouble(strDataArray[_conReader.GetBlockIndex(DeviceRealName, s)]));
+                            // the series order passed to the graph. The record has dot decimals.
+                            _dataArrayList.Add(Convert.ToDouble(strDataArray[_conReader.GetBlockIndex(DeviceRealName, s)], CultureInfo.InvariantCulture));
                         }
 
                         if (_dataArrayList.Count > 0)
@@ -714,8 +711,12 @@ namespace CLMDevice
 
                     case DataTransmissionMode.Block:
                         // Block records are comma-separated with dot decimals, as built by
-                        // SerialPort_DataReceived.
-                        strDataArray = data.Split(',');
+                        // SerialPort_DataReceived. They are converted to semicolon fields with
+                        // comma decimals for the graph, the lists and the CSV. For example
+                        // "1.5,230.1," becomes "1,5;230,1;".
+                        data = data.Replace(',', ';');
+                        data = data.Replace('.', ',');
+                        strDataArray = data.Split(';');
                         foreach (string s in GraphValueList)
                         {
                             int pos = _conReader.GetBlockIndex(DeviceRealName, s);
@@ -737,14 +738,10 @@ namespace CLMDevice
                         }
                         _dataArrayList.Clear();
                         ShowData(data);
-                        // Converted to semicolon fields with comma decimals for the CSV. For
-                        // example "1.5,230.1," becomes "1,5;230,1;".
-                        data = data.Replace(',', ';');
-                        data = data.Replace('.', ',');
                         if (!string.IsNullOrEmpty(_strCSVFileName))
                         {
-                            // The first logged reading of a session writes only the header line,
-                            // and the reading itself is not logged.
+                            // The first logged reading of a session writes the header line
+                            // before the reading.
                             if (bColumn)
                             {
                                 File.AppendAllText(_strCSVFileName ?? "",
@@ -752,10 +749,7 @@ namespace CLMDevice
                                                                  , Environment.NewLine));
                                 bColumn = false;
                             }
-                            else
-                            {
-                                File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", data, Environment.NewLine));
-                            }
+                            File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", data, Environment.NewLine));
                         }
                         break;
 
@@ -921,7 +915,7 @@ namespace CLMDevice
             }
             else
             {
-                FillCLT313OverViewList(this.strDataArray);
+                FillCLT313OverViewList(valList.ToArray());
             }
             if (_deviceControl.DataListView.InvokeRequired)
             {
