@@ -138,6 +138,7 @@ namespace CLMDevice
             // zedGraphControl
             // 
             this.zedGraphControl.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.zedGraphControl.IsShowPointValues = true;
             this.zedGraphControl.Name = "zedGraphControl";
             this.zedGraphControl.TabIndex = 0;
             // 
