@@ -207,8 +207,7 @@ namespace CLMDevice
             var length = 0;
             try
             {
-                // A length of 0 means the peer closed the connection; the code still raises an
-                // empty data event and re-arms the receive.
+                // A length of 0 means the peer closed the connection.
                 length = NetworkSocket.EndReceive(asyn);
             }
             catch (SocketException ex)
@@ -229,7 +228,11 @@ namespace CLMDevice
                 Console.WriteLine("Network -OnDataReceived\t" + ex.Message);
             }
 
-            // On failure length stays 0, so handlers receive an empty array rather than none.
+            // Nothing received, because the peer closed the connection or the receive failed,
+            // ends the loop; re-arming would fail again at once, over and over.
+            if (length == 0)
+                return;
+
             var evData = new OnDataReceivedEventArgs(length);
 
             Buffer.BlockCopy(DataBuffer, 0, evData.ReceivedData, 0, length);

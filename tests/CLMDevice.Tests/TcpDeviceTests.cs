@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -85,6 +86,24 @@ namespace CLMDevice.Tests
             Assert.Equal("DateTime;OUT1;OUT2;OUT3;OUT4;OUT5", lines[0]);
             Assert.EndsWith(";230,1;231,4;229,8;5,0;12,5", lines[1]);
             Assert.EndsWith(";260,0;228,0;231,0;5,1;12,4", lines[2]);
+        }
+
+        [Fact]
+        public void AConnectionClosedByTheMeterEndsTheReceiveLoop()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var network = new Network();
+            var events = 0;
+            network.OnDataReceivedEvent += (sender, e) => Interlocked.Increment(ref events);
+
+            Assert.True(network.OpenConnection(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port));
+            listener.AcceptTcpClient().Close();
+            Thread.Sleep(500);
+            network.Disconnect();
+            listener.Stop();
+
+            Assert.Equal(0, events);
         }
     }
 }
