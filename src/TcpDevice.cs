@@ -582,10 +582,11 @@ namespace CLMDevice
 		/// <summary>
 		/// Gets or sets the name of the file.
 		/// </summary>
-		/// <value>The name of the file.</value>
+		/// <value>The name of the file, as chosen: with per-day files, without the date that
+		/// the log's name gets.</value>
 		public override string FileName
 		{
-			get { return _logFileName; }
+			get { return _generateFile && !string.IsNullOrEmpty(_logFileName) ? Path.Combine(_dirName, _fileNamewithoutExtension + ".csv") : _logFileName; }
 			set
 			{
 				_logFileName = value;

@@ -46,7 +46,10 @@ namespace CLMDevice.Tests
             var configReader = ProgramFolder.Start();
             var treeView = new TreeView();
             var deviceTree = new DeviceTree(treeView, configReader, new LanguageSource());
-            deviceTree.AddDevice(TcpInfo("Meter", ProgramFolder.TempFile("meter.csv")));
+            var logFileName = ProgramFolder.TempFile("meter.csv");
+            var meterInfo = TcpInfo("Meter", logFileName);
+            meterInfo.GenerateFile = true;
+            deviceTree.AddDevice(meterInfo);
             deviceTree.AddDevice(new RS232DeviceInfo { DeviceName = "Serial", ComPort = "COM3", BaudRate = 19200, Model = "CLT313", LogFileName = "" });
 
             var stream = new MemoryStream();
@@ -58,8 +61,8 @@ namespace CLMDevice.Tests
 
             Assert.Equal(new[] { "Meter", "Serial" }, restoredView.Nodes.Cast<TreeNode>().Select(node => node.Text));
             var meter = (TcpDevice)restoredView.Nodes[0].Tag;
-            Assert.Equal(new object[] { "127.0.0.1", 5000, "TcpMeter", 10001, ((TcpDevice)treeView.Nodes[0].Tag).FileName },
-                         new object[] { meter.IPAddress, meter.TimerInterval, meter.DeviceRealName, meter.Port, meter.FileName });
+            Assert.Equal(new object[] { "127.0.0.1", 5000, "TcpMeter", 10001, true, logFileName },
+                         new object[] { meter.IPAddress, meter.TimerInterval, meter.DeviceRealName, meter.Port, meter.GenerateFile, meter.FileName });
             var serial = (RS232Device)restoredView.Nodes[1].Tag;
             Assert.Equal(new object[] { "COM3", 19200, "CLT313" }, new object[] { serial.Comport, serial.BaudRate, serial.DeviceRealName });
             Assert.Equal(new[] { "127.0.0.1" }, restored.GetIPAddressesInUse());
