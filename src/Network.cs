@@ -229,9 +229,13 @@ namespace CLMDevice
             }
 
             // Nothing received, because the peer closed the connection or the receive failed,
-            // ends the loop; re-arming would fail again at once, over and over.
+            // ends the loop, since re-arming would fail again at once, and closes the socket, so
+            // that Connected turns false and no request goes to the closed connection.
             if (length == 0)
+            {
+                Disconnect();
                 return;
+            }
 
             var evData = new OnDataReceivedEventArgs(length);
 

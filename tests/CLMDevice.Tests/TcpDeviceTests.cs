@@ -89,7 +89,7 @@ namespace CLMDevice.Tests
         }
 
         [Fact]
-        public void AConnectionClosedByTheMeterEndsTheReceiveLoop()
+        public void AConnectionClosedByTheMeterEndsTheReceiveLoopAndTheConnection()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -100,10 +100,10 @@ namespace CLMDevice.Tests
             Assert.True(network.OpenConnection(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port));
             listener.AcceptTcpClient().Close();
             Thread.Sleep(500);
-            network.Disconnect();
             listener.Stop();
 
             Assert.Equal(0, events);
+            Assert.False(network.Connected);
         }
     }
 }
