@@ -17,7 +17,7 @@ namespace CLMDevice
         /// <summary>
         /// The saved device list, in FileConstants.ApplicationFolder.
         /// </summary>
-        private const string DeviceListFile = "DeviceList.dat";
+        private static readonly string DeviceListFile = Path.Combine(FileConstants.ApplicationFolder, "DeviceList.dat");
         private readonly ConfigReader _configReader;
         private readonly DeviceTree _deviceTree;
         /// <summary>
@@ -54,10 +54,9 @@ namespace CLMDevice
 
         private void LoadDeviceList()
         {
-            var fileName = Path.Combine(FileConstants.ApplicationFolder, DeviceListFile);
-            if (!File.Exists(fileName))
+            if (!File.Exists(DeviceListFile))
                 return;
-            using (var stream = File.OpenRead(fileName))
+            using (var stream = File.OpenRead(DeviceListFile))
             {
                 try
                 {
@@ -75,7 +74,7 @@ namespace CLMDevice
         {
             _deviceTree.StopDevices();
             Directory.CreateDirectory(FileConstants.ApplicationFolder);
-            using (var stream = File.Create(Path.Combine(FileConstants.ApplicationFolder, DeviceListFile)))
+            using (var stream = File.Create(DeviceListFile))
             {
                 _deviceTree.Serialize(stream);
             }
