@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -38,6 +40,43 @@ namespace CLMDevice.Tests
             deviceTree.SetSettingsForSelectedDevice(info);
             Assert.Equal("Renamed", treeView.Nodes[1].Text);
             Assert.Equal("Renamed", ((Device)treeView.Nodes[1].Tag).DeviceName);
+        }
+
+        [Fact]
+        public void DeletingTheSelectedDeviceClosesItsConnectionAndFreesItsNameAndLog()
+        {
+            var configReader = ProgramFolder.Start();
+            var treeView = new TreeView();
+            var deviceTree = new DeviceTree(treeView, configReader, new LanguageSource());
+            var logFileName = ProgramFolder.TempFile("meter.csv");
+            using (var meter = new TcpDeviceTests.Meter("230,1;231,4;229,8;5,0;12,5", "260,0;228,0;231,0;5,1;12,4", "190,0;232,5;230,2;4,9;12,6"))
+            {
+                var info = TcpInfo("Meter", logFileName);
+                info.Port = meter.Port;
+                info.TimerInterval = 300;
+                deviceTree.AddDevice(info);
+                treeView.SelectedNode = treeView.Nodes[0];
+                var device = (TcpDevice)treeView.SelectedNode.Tag;
+                using (ProgramFolder.Show(device))
+                {
+                    device.OpenConnection(configReader.GetTransmissionMode("TcpMeter"));
+                    ProgramFolder.WaitFor(() => device.DeviceControl.DataListView.Items.Count == 2);
+                    deviceTree.DeleteSelectedNode();
+
+                    // Three more poll intervals pass without a request.
+                    var until = DateTime.Now.AddMilliseconds(1000);
+                    while (DateTime.Now < until)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                    Assert.Equal(2, meter.Requests.Count);
+                    Assert.False(ProgramFolder.Field<Network>(device, "_network").Connected);
+                }
+            }
+            Assert.Equal(0, deviceTree.GetDeviceCount());
+            deviceTree.AddDevice(TcpInfo("Meter", logFileName));
+            Assert.Equal(1, deviceTree.GetDeviceCount());
         }
 
         [Fact]

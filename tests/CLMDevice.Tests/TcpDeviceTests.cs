@@ -15,7 +15,7 @@ namespace CLMDevice.Tests
         /// <summary>
         /// A meter on loopback: answers each request with the next reply and keeps the requests.
         /// </summary>
-        private sealed class Meter : IDisposable
+        internal sealed class Meter : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
             private TcpClient _client;
