@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -65,11 +64,7 @@ namespace CLMDevice.Tests
 
                     // Three more poll intervals pass without a request.
                     var until = DateTime.Now.AddMilliseconds(1000);
-                    while (DateTime.Now < until)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
+                    ProgramFolder.WaitFor(() => DateTime.Now >= until);
                     Assert.Equal(2, meter.Requests.Count);
                     Assert.False(ProgramFolder.Field<Network>(device, "_network").Connected);
                 }
