@@ -13,10 +13,10 @@ namespace CLMDevice
     public class Network
     {
         /// <summary>
-        /// One static receive buffer is shared by every Network instance, so each receive is copied
-        /// out before the next BeginReceive reuses it; reads are capped at 8000 bytes each.
+        /// Each Network instance has its own receive buffer, so each receive is copied out before
+        /// the next BeginReceive reuses it; reads are capped at 8000 bytes each.
         /// </summary>
-        private static readonly byte[] DataBuffer = new byte[8000];
+        private readonly byte[] DataBuffer = new byte[8000];
         #region Eigenschaften
         /// <summary>
         /// Property NetworkSocket. Zeigt den Socket un über diesen die Kommunikation läuft.
@@ -89,8 +89,7 @@ namespace CLMDevice
         /// </summary>
         public bool OpenConnection(IPAddress ipAddress, int port)
         {
-            // A failed connect is only shown in a message box, so the method still raises
-            // OnConnect and returns true even when no connection exists.
+            // A failed connect is shown in a message box and returns false, without OnConnect.
             try
             {
                 SocketConnect(ipAddress, port);
@@ -98,6 +97,7 @@ namespace CLMDevice
             catch (Exception ex)
             {
                 MessageBox.Show( ex.Message);
+                return false;
             }
 
             if (OnConnect != null)
@@ -130,9 +130,10 @@ namespace CLMDevice
 
         public void CloseConnection()
         {
-            // Shutdown before Close lets pending data be flushed; Shutdown throws if the socket is
-            // not connected.
-            NetworkSocket.Shutdown(SocketShutdown.Both);
+            // Shutdown before Close lets pending data be flushed; it is skipped when the socket is
+            // not connected, where it would throw.
+            if (NetworkSocket.Connected)
+                NetworkSocket.Shutdown(SocketShutdown.Both);
             NetworkSocket.Close();
 
             if (NetworkSocket.Connected)
@@ -171,7 +172,10 @@ namespace CLMDevice
                 }
                 catch (Exception ex)
                 {
+                    // The receive loop ends here, as when the connection was closed.
                     Console.WriteLine("Network -WaitforData:\t" + ex.Message);
+                    if (OnDisconnect != null)
+                        OnDisconnect(this, new EventArgs());
                 }
             }
         }
@@ -185,9 +189,8 @@ namespace CLMDevice
         {
             RemoteEndPoint = new IPEndPoint(ipAddress, port);
 
-            // An existing socket is reused; after Close it is disposed, so reconnecting needs
-            // CloseConnection first to null it.
-            if (NetworkSocket == null)
+            // A connected socket is reused; a closed or unconnected one is replaced by a new one.
+            if (NetworkSocket == null || !NetworkSocket.Connected)
                 NetworkSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
 
@@ -212,11 +215,6 @@ namespace CLMDevice
             }
             catch (SocketException ex)
             {
-                // Only a SocketException reports a disconnect; a disposed socket after
-                // CloseConnection is just logged.
-                if (OnDisconnect != null)
-                    OnDisconnect(this, new EventArgs());
-
                 Console.WriteLine(ex.Message);
             }
             catch (ObjectDisposedException ex)
@@ -229,11 +227,14 @@ namespace CLMDevice
             }
 
             // Nothing received, because the peer closed the connection or the receive failed,
-            // ends the loop, since re-arming would fail again at once, and closes the socket, so
-            // that Connected turns false and no request goes to the closed connection.
+            // ends the loop, since re-arming would fail again at once, closes the socket, so
+            // that Connected turns false and no request goes to the closed connection, and
+            // reports the disconnect.
             if (length == 0)
             {
                 Disconnect();
+                if (OnDisconnect != null)
+                    OnDisconnect(this, new EventArgs());
                 return;
             }
 

@@ -373,11 +373,6 @@ namespace CLMDevice
 			{
 				Trace.WriteLine(exception.Message);
 			}
-			// The table keeps about 500 rows; the oldest is removed once the count exceeds that.
-			if (_deviceControl.DataListView.Items.Count > 500)
-			{
-				_deviceControl.DataListView.Items.RemoveAt(0);
-			}
 			try
 			{
 				_deviceControl.OverviewList.Invoke(
@@ -391,11 +386,16 @@ namespace CLMDevice
 		}
 		private void FillDataList(List<string> list)
 		{
-			_deviceControl.OverviewList.BeginUpdate();
+			_deviceControl.DataListView.BeginUpdate();
 			_deviceControl.DataListView.Items.Add(new ListViewItem(list.ToArray()));
+			// The table keeps about 500 rows; the oldest is removed once the count exceeds that.
+			if (_deviceControl.DataListView.Items.Count > 500)
+			{
+				_deviceControl.DataListView.Items.RemoveAt(0);
+			}
 			// Scrolls so the newest row stays visible.
 			_deviceControl.DataListView.TopItem = _deviceControl.DataListView.Items[_deviceControl.DataListView.Items.Count - 1];
-			_deviceControl.OverviewList.EndUpdate();
+			_deviceControl.DataListView.EndUpdate();
 
 		}
 		public void TextDisplay(string data)
@@ -416,7 +416,9 @@ namespace CLMDevice
 					Convert.ToInt32(_date.ToString("yyyy")), Convert.ToInt32(_date.ToString("MM")), 
 					Convert.ToInt32(_date.ToString("dd")), Convert.ToInt32(_date.ToString("HH")), 
 					Convert.ToInt32(_date.ToString("mm")), Convert.ToInt32(_date.ToString("ss")));
-				foreach (var type in _graphValueList)
+				// A copy is enumerated, since the list is changed on the UI thread when a value is
+				// ticked.
+				foreach (var type in _graphValueList.ToArray())
 				{
 					if (_offsetValues.ContainsKey(type))
 					{
@@ -662,14 +664,17 @@ namespace CLMDevice
 		private void _network_OnDataReceivedEvent(object sender, OnDataReceivedEventArgs e)
 		{
 			// Replies can arrive split across several receive events, so bytes are accumulated
-			// here until a CRLF ends a line; any text after the first CRLF stays buffered for the
+			// here until a CRLF ends a line; any text after the last CRLF stays buffered for the
 			// next event.
 			_receivedData += Encoding.ASCII.GetString(e.ReceivedData);
 			_date = DateTime.Now;
-			// Only one line is taken per event; if one packet carries two complete lines, the
-			// second waits until more data arrives.
+			// Every complete line is taken, also when one packet carries several.
 			var startIndex = _receivedData.IndexOf("\r\n");
-			if (startIndex > -1)
+			if (startIndex == -1)
+			{
+				Console.WriteLine("Error:" + _receivedData);
+			}
+			while (startIndex > -1)
 			{
 				var data = _receivedData.Substring(0, startIndex);
 				_receivedData = _receivedData.Remove(0, startIndex + 2);
@@ -682,10 +687,7 @@ namespace CLMDevice
 				var result = String.Format("{0};{1}", _date, data);
 				Console.WriteLine("Data:" + result);
 				OnGetData(result);
-			}
-			else
-			{
-				Console.WriteLine("Error:" + _receivedData);
+				startIndex = _receivedData.IndexOf("\r\n");
 			}
 
 		}

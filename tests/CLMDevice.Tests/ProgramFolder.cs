@@ -58,6 +58,28 @@ namespace CLMDevice.Tests
             Assert.True(condition());
         }
 
+        /// <summary>
+        /// Runs the action on another thread, as a device's readings arrive, with cross-thread
+        /// calls to the window checked, and lets the window work until it is done.
+        /// </summary>
+        public static void OffTheWindowThread(Action action)
+        {
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                var task = System.Threading.Tasks.Task.Run(action);
+                var until = DateTime.Now.AddSeconds(60);
+                while (!task.Wait(1) && DateTime.Now < until)
+                    Application.DoEvents();
+                Assert.True(task.IsCompleted);
+                task.GetAwaiter().GetResult();
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
+        }
+
         public static string TempFile(string name)
         {
             var folder = Path.Combine(Path.GetTempPath(), "clmtests", Guid.NewGuid().ToString("N"));

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 
 namespace CLMDevice.Tests
@@ -89,13 +91,32 @@ namespace CLMDevice.Tests
         }
 
         [Fact]
+        public void ReadingsFromTheNetworkThreadGoOnPast500Rows()
+        {
+            var device = new TcpDevice("Meter", "127.0.0.1", 1000, "TcpMeter", "", ProgramFolder.Start(), false, DeviceType.Remote, new LanguageSource(), 10001);
+            using (ProgramFolder.Show(device))
+            {
+                ProgramFolder.OffTheWindowThread(() =>
+                {
+                    for (int i = 0; i < 500; i++)
+                        device.OnGetData("14.12.2026 10:00:00;230,1;231,4;229,8;5,0;12,5");
+                    device.OnGetData("14.12.2026 10:00:01;260,0;231,4;229,8;5,0;12,5");
+                });
+                Assert.Equal(500, device.DeviceControl.DataListView.Items.Count);
+                Assert.Equal("260,0", device.DeviceControl.OverviewList.Items[0].SubItems[1].Text);
+            }
+        }
+
+        [Fact]
         public void AConnectionClosedByTheMeterEndsTheReceiveLoopAndTheConnection()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var network = new Network();
             var events = 0;
+            var disconnects = 0;
             network.OnDataReceivedEvent += (sender, e) => Interlocked.Increment(ref events);
+            network.OnDisconnect += (sender, e) => Interlocked.Increment(ref disconnects);
 
             Assert.True(network.OpenConnection(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port));
             listener.AcceptTcpClient().Close();
@@ -103,7 +124,83 @@ namespace CLMDevice.Tests
             listener.Stop();
 
             Assert.Equal(0, events);
+            Assert.Equal(1, disconnects);
             Assert.False(network.Connected);
+            network.CloseConnection();
+        }
+
+        [Fact]
+        public void AFailedConnectIsNoConnectionAndADisconnectedNetworkConnectsAgain()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var network = new Network();
+            var connects = 0;
+            var disconnects = 0;
+            network.OnConnect += (sender, e) => connects++;
+            network.OnDisconnect += (sender, e) => Interlocked.Increment(ref disconnects);
+            // Answers the message box that shows a failed connect.
+            using (var closer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                closer.Tick += (sender, e) => Array.ForEach(Application.OpenForms.Cast<Form>().ToArray(), form => form.Close());
+                closer.Start();
+                Assert.False(network.OpenConnection(IPAddress.Loopback, port));
+                Assert.Equal(0, connects);
+
+                listener = new TcpListener(IPAddress.Loopback, port);
+                listener.Start();
+                Assert.True(network.OpenConnection(IPAddress.Loopback, port));
+                network.Disconnect();
+                ProgramFolder.WaitFor(() => disconnects == 1);
+                Assert.True(network.OpenConnection(IPAddress.Loopback, port));
+                Assert.True(network.Connected);
+                Assert.Equal(2, connects);
+            }
+            network.Disconnect();
+            listener.Stop();
+        }
+
+        [Fact]
+        public void TwoConnectionsReceivingAtOnceKeepTheirOwnData()
+        {
+            var letters = new[] { (byte)'A', (byte)'B' };
+            var listeners = new TcpListener[2];
+            var clients = new TcpClient[2];
+            var senders = new Task[2];
+            var received = new int[2];
+            var foreign = 0;
+            for (int n = 0; n < 2; n++)
+            {
+                var index = n;
+                listeners[n] = new TcpListener(IPAddress.Loopback, 0);
+                listeners[n].Start();
+                var network = new Network();
+                network.OnDataReceivedEvent += (sender, e) =>
+                {
+                    Interlocked.Add(ref received[index], e.ReceivedData.Length);
+                    if (e.ReceivedData.Any(b => b != letters[index])) Interlocked.Increment(ref foreign);
+                };
+                network.OpenConnection(IPAddress.Loopback, ((IPEndPoint)listeners[n].LocalEndpoint).Port);
+                clients[n] = listeners[n].AcceptTcpClient();
+                senders[n] = new Task(() =>
+                {
+                    var chunk = Enumerable.Repeat(letters[index], 1000).ToArray();
+                    for (int i = 0; i < 500; i++)
+                        clients[index].GetStream().Write(chunk, 0, chunk.Length);
+                });
+            }
+            Array.ForEach(senders, sender => sender.Start());
+            Task.WaitAll(senders);
+            var until = DateTime.Now.AddSeconds(10);
+            while ((received[0] < 500000 || received[1] < 500000) && DateTime.Now < until)
+                Thread.Sleep(10);
+            Array.ForEach(clients, client => client.Close());
+            Array.ForEach(listeners, listener => listener.Stop());
+
+            Assert.Equal(new[] { 500000, 500000 }, received);
+            Assert.Equal(0, foreign);
         }
     }
 }
