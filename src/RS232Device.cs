@@ -462,6 +462,10 @@ namespace CLMDevice
                     DataListDelegate uiSetDelegate = vallist =>
                                                              {
                                                                  _deviceControl.DataListView.Items.Add(new ListViewItem(vallist.ToArray( )));
+                                                                 if (_deviceControl.DataListView.Items.Count > 500)
+                                                                 {
+                                                                     _deviceControl.DataListView.Items.Clear();
+                                                                 }
                                                              };
                     _deviceControl.DataListView.BeginInvoke(uiSetDelegate, new object[] {newListValue});
                 }
@@ -475,11 +479,12 @@ namespace CLMDevice
                 _deviceControl.DataListView.Items.Add(new ListViewItem(newListValue.ToArray( )));
                 _deviceControl.DataListView.TopItem = _deviceControl.DataListView.Items [
                     _deviceControl.DataListView.Items.Count - 1 ];
-            }
-            // Once more than 500 rows exist, the whole list is cleared rather than trimmed.
-            if (_deviceControl.DataListView.Items.Count > 500)
-            {
-                _deviceControl.DataListView.Items.Clear();
+                // Once more than 500 rows exist, the whole list is cleared rather than trimmed,
+                // here and in the delegate above, on the list's own thread.
+                if (_deviceControl.DataListView.Items.Count > 500)
+                {
+                    _deviceControl.DataListView.Items.Clear();
+                }
             }
 
             if (_deviceControl.OverviewList.InvokeRequired)
@@ -692,7 +697,7 @@ namespace CLMDevice
                                              Convert.ToInt32(spLine[0]), Convert.ToInt32(spLineTime[0]),
                                              Convert.ToInt32(spLineTime[1]), Convert.ToInt32(spLineTime[2]));
 
-                        foreach (string s in GraphValueList)
+                        foreach (string s in GraphValueList.ToArray())
                         {
                             // One value per checked quantity, in GraphValueList order, which is
                             // the series order passed to the graph. The record has dot decimals.
@@ -717,17 +722,19 @@ namespace CLMDevice
                         data = data.Replace(',', ';');
                         data = data.Replace('.', ',');
                         strDataArray = data.Split(';');
-                        foreach (string s in GraphValueList)
+                        foreach (string s in GraphValueList.ToArray())
                         {
                             int pos = _conReader.GetBlockIndex(DeviceRealName, s);
                             // If any checked quantity lies beyond the received fields, the whole
-                            // reading is dropped. It is then not plotted, shown or logged.
+                            // reading is dropped, with the values taken so far. It is then not
+                            // plotted, shown or logged.
                             if (pos <= strDataArray.Length - 1)
                             {
                                 _dataArrayList.Add(Convert.ToDouble(strDataArray[pos]));
                             }
                             else
                             {
+                                _dataArrayList.Clear();
                                 return;
                             }
                         }
@@ -741,8 +748,8 @@ namespace CLMDevice
                         if (!string.IsNullOrEmpty(_strCSVFileName))
                         {
                             // The first logged reading of a session writes the header line
-                            // before the reading.
-                            if (bColumn)
+                            // before the reading, unless the file exists already.
+                            if (bColumn && !File.Exists(_strCSVFileName))
                             {
                                 File.AppendAllText(_strCSVFileName ?? "",
                                                    String.Format("{0}{1}", _deviceControlHelper.GetColumnNames()
@@ -762,6 +769,8 @@ namespace CLMDevice
             catch (Exception exception)
             {
                 Console.WriteLine(exception.Message);
+                // Values taken before the fault must not carry into the next point.
+                _dataArrayList.Clear();
             }
         }
 
@@ -875,7 +884,7 @@ namespace CLMDevice
             }
             if (!string.IsNullOrEmpty(_strCSVFileName))
             {
-                if (bColumn)
+                if (bColumn && !File.Exists(_strCSVFileName))
                 {
                     File.AppendAllText(_strCSVFileName ?? "",
                                        String.Format("{0}{1}", _deviceControlHelper.GetColumnNames()
@@ -886,7 +895,7 @@ namespace CLMDevice
             }
             if (GraphValueList.Count > 0)
             {
-                foreach (string s in GraphValueList)
+                foreach (string s in GraphValueList.ToArray())
                 {
                     int blockindex = GetCLT313BlockIndex(s);
                     // The value is looked up by CLT313 block index, so valList must hold the block
@@ -930,10 +939,18 @@ namespace CLMDevice
 			{
 				_deviceControl.DataListView.Items.Add( new ListViewItem( valList.ToArray() ) );
 			}
-			// Here only the oldest row is removed past 500, so the list keeps a rolling window.
+			// Here only the oldest row is removed past 500, so the list keeps a rolling window; it is
+			// removed on the list's own thread.
 			if (_deviceControl.DataListView.Items.Count > 500)
 			{
-				_deviceControl.DataListView.Items.RemoveAt(0);
+				if (_deviceControl.DataListView.InvokeRequired)
+				{
+					_deviceControl.DataListView.Invoke(new DataDelegate(() => _deviceControl.DataListView.Items.RemoveAt(0)));
+				}
+				else
+				{
+					_deviceControl.DataListView.Items.RemoveAt(0);
+				}
 			}
 		}
 
@@ -1036,12 +1053,12 @@ namespace CLMDevice
                     case DataTransmissionMode.UnBlock:
                         try
                         {
-                            // ReadLine blocks until the NewLine sequence arrives and returns the
-                            // line without it.
+                            // ReadLine blocks until the NewLine sequence, a line feed, arrives and
+                            // returns the line without it; the carriage return before it is cut.
                             serData = _serialPort.ReadLine();
                             if (serData.Contains("\r"))
                             {
-                                serData = serData.Substring(0, serData.Length - 2);
+                                serData = serData.Substring(0, serData.Length - 1);
                             }
                         }
                         catch (Exception exception)
@@ -1123,7 +1140,14 @@ namespace CLMDevice
                                         }
                                         else
                                         {
-                                            _readString += strData[j].Substring(6, 7) + ",";
+                                            try
+                                            {
+                                                _readString += strData[j].Substring(6, 7) + ",";
+                                            }
+                                            catch (Exception exception)
+                                            {
+                                                Trace.WriteLine(exception.Message);
+                                            }
                                         }
                                     }
                                     OnGetData(_readString);

@@ -33,13 +33,17 @@ namespace CLMDevice.Tests
             using (ProgramFolder.Show(device))
             {
                 device.DeviceControl.OverviewList.Items[0].Checked = true;
+                device.DeviceControl.OverviewList.Items[3].Checked = true;
                 device.OnGetData("230.1,5.2,1200.0,50.0,");
+                // Too short for f: dropped, U1 with it.
+                device.OnGetData("231.0,5.3,");
                 device.OnGetData("229.5,5.4,1190.0,50.1,");
 
                 Assert.Equal(new[] { "U1", "229,5", "229,5", "230,1", "V", "No" }, ProgramFolder.Row(device.DeviceControl.OverviewList, 0));
                 Assert.Equal(new[] { "f", "50,1", "50,0", "50,1", "Hz", "No" }, ProgramFolder.Row(device.DeviceControl.OverviewList, 3));
                 Assert.Equal(new[] { "230,1", "5,2", "1200,0", "50,0" }, ProgramFolder.Row(device.DeviceControl.DataListView, 0));
                 Assert.Equal(new[] { 230.1, 229.5 }, Plotted(device, 0));
+                Assert.Equal(new[] { 50.0, 50.1 }, Plotted(device, 1));
             }
             Assert.Equal(new[] { "U1;I1;P1;f", "230,1;5,2;1200,0;50,0;", "229,5;5,4;1190,0;50,1;" }, File.ReadAllLines(_logFileName));
         }
@@ -58,6 +62,34 @@ namespace CLMDevice.Tests
                 Assert.Equal(new[] { 230.1 }, Plotted(device, 0));
             }
             Assert.Equal(new[] { "DateTime;U1;I1;P1", "05.03.2024 14:07:09;230.1;5.2;1200.0" }, File.ReadAllLines(_logFileName));
+        }
+
+        [Fact]
+        public void ReadingsFromTheSerialThreadGoOnPast500Rows()
+        {
+            var block = Connect("CLM221", DataTransmissionMode.Block);
+            var clt313 = new RS232Device("CLT313", "no-such-port", 9600, "CLT313", ProgramFolder.TempFile("clt313.csv"), _configReader, DeviceType.Local, new LanguageSource());
+            clt313.OpenConnection(DataTransmissionMode.CLT313);
+            using (ProgramFolder.Show(block))
+            using (ProgramFolder.Show(clt313))
+            {
+                ProgramFolder.OffTheWindowThread(() =>
+                {
+                    for (int i = 0; i < 502; i++)
+                    {
+                        block.OnGetData(i < 501 ? "230.1,5.2,1200.0,50.0," : "229.5,5.4,1190.0,50.1,");
+                        // The next reading comes after the window has shown this one.
+                        block.DeviceControl.DataListView.Invoke(new System.Action(() => { }));
+                    }
+                    for (int i = 0; i < 501; i++)
+                        HandOn(clt313, Clt313Block("230.1"));
+                });
+                ProgramFolder.WaitFor(() => block.DeviceControl.OverviewList.Items[0].SubItems[1].Text == "229,5");
+                Assert.Single(block.DeviceControl.DataListView.Items);
+                Assert.Equal(500, clt313.DeviceControl.DataListView.Items.Count);
+            }
+            Assert.Equal(503, File.ReadAllLines(_logFileName).Length);
+            Assert.Equal(502, File.ReadAllLines(clt313.FileName).Length);
         }
 
         /// <summary>
