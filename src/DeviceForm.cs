@@ -175,10 +175,6 @@ namespace CLMDevice
                                            GenerateFile = tcpDeviceWidget.FileCheckBox.Checked,
                                            Port = PORT
                                        };
-                // New addresses go to the front so the most recent one is preselected next time;
-                // the list is shared with the caller.
-                if (!_ipAddress.Contains(deviceInfo.IPAddress))
-                    _ipAddress.Insert(0, deviceInfo.IPAddress);
                 try
                 {
                     switch (_deviceOperationType)
@@ -190,6 +186,10 @@ namespace CLMDevice
                             _deviceTree.SetSettingsForSelectedDevice(deviceInfo);
                             break;
                     }
+                    // New addresses of saved devices go to the front so the most recent one is
+                    // preselected next time; the list is shared with the caller.
+                    if (!_ipAddress.Contains(deviceInfo.IPAddress))
+                        _ipAddress.Insert(0, deviceInfo.IPAddress);
                 }
                 catch (DuplicateDeviceNameException deviceNameException)
                 {
@@ -247,8 +247,8 @@ namespace CLMDevice
         bool isValidDottedAddress(string addr)
         {
             byte segment;
-            // Empty parts are removed, so "1..2.3.4" splits into four parts and passes.
-            string[] segments = addr.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+            // Empty parts are kept, so "1..2.3.4" splits into five parts and fails.
+            string[] segments = addr.Split(new string[] { "." }, StringSplitOptions.None);
             if (segments.Length != 4)
                 return false;
             if (segments.Length == 4)

@@ -223,6 +223,11 @@ namespace CLMDevice
             {
                 device.GenerateFile = deviceInfo.GenerateFile;
             }
+
+            if(device.Port != deviceInfo.Port)
+            {
+                device.Port = deviceInfo.Port;
+            }
         }
 
         /// <summary>

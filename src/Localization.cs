@@ -179,9 +179,8 @@ namespace CLMDevice
                     //read the entries in the language
                     string entries = sr.ReadToEnd();
                     
-                    // Only CRLF line ends split the entries, so a file with bare LF line ends
-                    // comes through as one entry.
-                    string[] entry = entries.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    // CRLF and bare LF line ends both split the entries.
+                    string[] entry = entries.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                     string[] valpair;
                     foreach (string pair in entry)
                     {

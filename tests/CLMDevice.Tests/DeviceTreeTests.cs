@@ -39,6 +39,13 @@ namespace CLMDevice.Tests
             deviceTree.SetSettingsForSelectedDevice(info);
             Assert.Equal("Renamed", treeView.Nodes[1].Text);
             Assert.Equal("Renamed", ((Device)treeView.Nodes[1].Tag).DeviceName);
+
+            // A TCP device takes every saved setting, its port too.
+            treeView.SelectedNode = treeView.Nodes[0];
+            var meterInfo = (TcpDeviceInfo)deviceTree.GetSelectedDeviceInfo();
+            meterInfo.Port = 10002;
+            deviceTree.SetSettingsForSelectedDevice(meterInfo);
+            Assert.Equal(10002, ((TcpDevice)treeView.Nodes[0].Tag).Port);
         }
 
         [Fact]
