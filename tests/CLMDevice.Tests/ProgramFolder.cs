@@ -53,7 +53,7 @@ namespace CLMDevice.Tests
             while (!condition() && DateTime.Now < until)
             {
                 Application.DoEvents();
-                Thread.Sleep(10);
+                Thread.Sleep(1);
             }
             Assert.True(condition());
         }
@@ -68,10 +68,7 @@ namespace CLMDevice.Tests
             try
             {
                 var task = System.Threading.Tasks.Task.Run(action);
-                var until = DateTime.Now.AddSeconds(60);
-                while (!task.Wait(1) && DateTime.Now < until)
-                    Application.DoEvents();
-                Assert.True(task.IsCompleted);
+                WaitFor(() => task.IsCompleted);
                 task.GetAwaiter().GetResult();
             }
             finally

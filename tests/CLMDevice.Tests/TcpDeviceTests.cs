@@ -193,9 +193,7 @@ namespace CLMDevice.Tests
             }
             Array.ForEach(senders, sender => sender.Start());
             Task.WaitAll(senders);
-            var until = DateTime.Now.AddSeconds(10);
-            while ((received[0] < 500000 || received[1] < 500000) && DateTime.Now < until)
-                Thread.Sleep(10);
+            ProgramFolder.WaitFor(() => received[0] >= 500000 && received[1] >= 500000);
             Array.ForEach(clients, client => client.Close());
             Array.ForEach(listeners, listener => listener.Stop());
 
