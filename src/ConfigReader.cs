@@ -98,7 +98,7 @@ namespace CLMDevice
                                                    DeviceName = childNode.Attributes["name"].Value,
                                                    DeviceVersion = childNode.Attributes["version"].Value,
                                                    DeviceType = (DeviceType) Enum.Parse(typeof (DeviceType), childNode.Attributes["Type"].Value),
-                                                   DataDataTransmissionMode = (DataTransmissionMode) Enum.Parse(typeof (DataTransmissionMode), childNode.Attributes["DataTransmissionMode"].Value)
+                                                   DataTransmissionMode = (DataTransmissionMode) Enum.Parse(typeof (DataTransmissionMode), childNode.Attributes["DataTransmissionMode"].Value)
                                                };
 
                                 _dtOfDeviceValues.Add(childNode.Attributes["name"].Value, info);
@@ -135,7 +135,7 @@ namespace CLMDevice
         /// </summary>
         public DataTransmissionMode GetTransmissionMode(String deviceName)
         {
-            return _dtOfDeviceValues[deviceName].DataDataTransmissionMode;
+            return _dtOfDeviceValues[deviceName].DataTransmissionMode;
 
         }
 

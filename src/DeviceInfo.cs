@@ -15,7 +15,7 @@ namespace CLMDevice
         public string DeviceName { get; set; }
         public string DeviceVersion { get; set; }
         public DeviceType DeviceType { get; set; }
-        public DataTransmissionMode DataDataTransmissionMode { get; set; }
+        public DataTransmissionMode DataTransmissionMode { get; set; }
 
         /// <summary>
         /// The values of the model in the order of the configuration file; never null.

@@ -31,7 +31,7 @@ namespace CLMDevice
         public delegate void DataDelegate();
 
 
-        private DataTransmissionMode _strDataDataTransmissionMode;
+        private DataTransmissionMode _dataTransmissionMode;
         private string _strCSVFileName;
         private string _strCLM221Data;
 
@@ -373,7 +373,7 @@ namespace CLMDevice
         /// </summary>
         public override void OpenConnection(DataTransmissionMode dataTransmissionMode)
         {
-            _strDataDataTransmissionMode = dataTransmissionMode;
+            _dataTransmissionMode = dataTransmissionMode;
             try
             {
                 // An empty port name keeps whatever PortName the SerialPort already has.
@@ -425,7 +425,7 @@ namespace CLMDevice
             // Unblock records are re-split so that fields end up semicolon-separated with comma
             // decimals; field 0, the date, keeps its dots. Each column then takes the field at its
             // configured block index, so a record shorter than the largest index throws.
-            if (_strDataDataTransmissionMode == DataTransmissionMode.UnBlock)
+            if (_dataTransmissionMode == DataTransmissionMode.UnBlock)
             {
                 data = data.Replace(',', ';');
                 dataArray = data.Split(new string[] {";"}, StringSplitOptions.RemoveEmptyEntries);
@@ -656,7 +656,7 @@ namespace CLMDevice
             Thread.CurrentThread.CurrentUICulture = objCI;
             try
             {
-                switch (_strDataDataTransmissionMode)
+                switch (_dataTransmissionMode)
                 {
                     case DataTransmissionMode.UnBlock:
                         if (!string.IsNullOrEmpty(_strCSVFileName))
@@ -1048,7 +1048,7 @@ namespace CLMDevice
             // shut.
             if (_serialPort.IsOpen)
             {
-                switch (_strDataDataTransmissionMode)
+                switch (_dataTransmissionMode)
                 {
                     case DataTransmissionMode.UnBlock:
                         try
