@@ -8,6 +8,7 @@ using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
 
+using CLMDevice.Enums;
 using CLMDevice.Interfaces;
 
 using ZedGraph;
@@ -131,16 +132,16 @@ namespace CLMDevice
         {
             // Column 1 is the value column. Thresholds are edited for the first selected row only,
             // and only when a row is selected.
-            if (e.Column == 1 && _deviceControl.OverviewList.SelectedItems.Count != 0)
+            if (e.Column == (int) IndexesEnum.ActualValue && _deviceControl.OverviewList.SelectedItems.Count != 0)
             {
                 ThresholdForm thresholdForm = new ThresholdForm();
-                if (_dcOfValues.ContainsKey(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text))
+                if (_dcOfValues.ContainsKey(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text))
                 {
 
-                    thresholdForm.FillPreviousValues(_dcOfValues[_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text]);
-                    thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text;
+                    thresholdForm.FillPreviousValues(_dcOfValues[_deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text]);
+                    thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text;
                 }
-                thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text;
+                thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text;
                 thresholdForm.ShowDialog();
                 double minValue;
                 // The dot is swapped for a comma before parsing, so "1.5" and "1,5" both read as
@@ -156,8 +157,8 @@ namespace CLMDevice
                 }
                 // Remove then Add replaces any earlier threshold for this quantity. Remove does
                 // nothing when the key is absent.
-                _dcOfValues.Remove(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text);
-                _dcOfValues.Add(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text, new ThresholdValue(thresholdForm.MaxColor,
+                _dcOfValues.Remove(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text);
+                _dcOfValues.Add(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int) IndexesEnum.ValueName].Text, new ThresholdValue(thresholdForm.MaxColor,
                                                                                                              thresholdForm.MinColor,
                                                                                                              thresholdForm.BtwColor,
                                                                                                              minValue, maxValue, thresholdForm.IsShow));
@@ -176,16 +177,16 @@ namespace CLMDevice
             {
                 // Membership is checked first so a quantity is never listed twice as a graph
                 // series.
-                if (!GraphValueList.Contains(e.Item.SubItems[0].Text))
+                if (!GraphValueList.Contains(e.Item.SubItems[(int) IndexesEnum.ValueName].Text))
                 {
-                    GraphValueList.Add(e.Item.SubItems[0].Text);
+                    GraphValueList.Add(e.Item.SubItems[(int) IndexesEnum.ValueName].Text);
                 }
             }
             else
             {
-                if (GraphValueList.Contains(e.Item.SubItems[0].Text))
+                if (GraphValueList.Contains(e.Item.SubItems[(int) IndexesEnum.ValueName].Text))
                 {
-                    GraphValueList.Remove(e.Item.SubItems[0].Text);
+                    GraphValueList.Remove(e.Item.SubItems[(int) IndexesEnum.ValueName].Text);
                 }
             }
             //Clipping graph values to first ten
@@ -519,9 +520,9 @@ namespace CLMDevice
                     lviItem.UseItemStyleForSubItems = false;
                     // GetCLT313BlockIndex returns -1 for a name not in the table, so every
                     // overview row must be a known CLT313 name.
-                    lviItem.SubItems[1].Text = strDataArray[GetCLT313BlockIndex(lviItem.SubItems[0].Text)];
-                    lviItem.SubItems[2].Text = lviItem.SubItems[1].Text;
-                    lviItem.SubItems[3].Text = lviItem.SubItems[1].Text;
+                    lviItem.SubItems[(int) IndexesEnum.ActualValue].Text = strDataArray[GetCLT313BlockIndex(lviItem.SubItems[(int) IndexesEnum.ValueName].Text)];
+                    lviItem.SubItems[(int) IndexesEnum.Min].Text = lviItem.SubItems[(int) IndexesEnum.ActualValue].Text;
+                    lviItem.SubItems[(int) IndexesEnum.Max].Text = lviItem.SubItems[(int) IndexesEnum.ActualValue].Text;
                     _firstCheck = false;
                 }
             }
@@ -530,40 +531,40 @@ namespace CLMDevice
                 foreach (ListViewItem lviItem in _deviceControl.OverviewList.Items)
                 {
                     lviItem.UseItemStyleForSubItems = false;
-                    lviItem.SubItems[1].Text = strDataArray[GetCLT313BlockIndex(lviItem.SubItems[0].Text)];
+                    lviItem.SubItems[(int) IndexesEnum.ActualValue].Text = strDataArray[GetCLT313BlockIndex(lviItem.SubItems[(int) IndexesEnum.ValueName].Text)];
                     // The stored min and max texts are parsed under the current culture. They must
                     // therefore use the comma decimal form written below.
-                    overMinValue = Convert.ToDouble(lviItem.SubItems[2].Text);
-                    overMaxValue = Convert.ToDouble(lviItem.SubItems[3].Text);
-                    value = Convert.ToDouble(lviItem.SubItems[1].Text);
+                    overMinValue = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.Min].Text);
+                    overMaxValue = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.Max].Text);
+                    value = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.ActualValue].Text);
                     if (value < overMinValue)
                     {
-                        lviItem.SubItems[2].Text = value.ToString().Replace('.', ',');
+                        lviItem.SubItems[(int) IndexesEnum.Min].Text = value.ToString().Replace('.', ',');
                     }
                     if (value > overMaxValue)
                     {
-                        lviItem.SubItems[3].Text = value.ToString().Replace('.', ',');
+                        lviItem.SubItems[(int) IndexesEnum.Max].Text = value.ToString().Replace('.', ',');
                     }
                     try
                     {
                         // Colouring only applies to quantities with a threshold set. Below min
                         // takes MinColor, above max takes MaxColor, and anything else, including
                         // equal to a limit, takes BtwColor.
-                        if (_dcOfValues.ContainsKey(lviItem.SubItems[0].Text))
+                        if (_dcOfValues.ContainsKey(lviItem.SubItems[(int) IndexesEnum.ValueName].Text))
                         {
                             // The value has a comma decimal, like min and max above.
-                            value = Convert.ToDouble(lviItem.SubItems[1].Text);
-                            minValue = _dcOfValues[lviItem.SubItems[0].Text].MinValue;
-                            maxValue = _dcOfValues[lviItem.SubItems[0].Text].MaxValue;
+                            value = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.ActualValue].Text);
+                            minValue = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MinValue;
+                            maxValue = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MaxValue;
                             if (value < minValue)
                             {
-                                lviItem.SubItems[1].BackColor = _dcOfValues[lviItem.SubItems[0].Text].MinColor;
+                                lviItem.SubItems[(int) IndexesEnum.ActualValue].BackColor = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MinColor;
                             }
                             else
                             {
-                                lviItem.SubItems[1].BackColor = value > maxValue
-                                                                    ? _dcOfValues[lviItem.SubItems[0].Text].MaxColor
-                                                                    : _dcOfValues[lviItem.SubItems[0].Text].BtwColor;
+                                lviItem.SubItems[(int) IndexesEnum.ActualValue].BackColor = value > maxValue
+                                                                    ? _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MaxColor
+                                                                    : _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].BtwColor;
                             }
                         }
                     }
@@ -589,13 +590,13 @@ namespace CLMDevice
                 {
                     lviItem.UseItemStyleForSubItems = false;
                     // The DateTime row has no numeric value and is never filled or compared.
-                    if (!lviItem.SubItems[0].Text.Equals("DateTime"))
+                    if (!lviItem.SubItems[(int) IndexesEnum.ValueName].Text.Equals("DateTime"))
                     {
                         // The value is taken from the configured block index of this quantity
                         // within the split record.
-                        lviItem.SubItems[1].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, lviItem.SubItems[0].Text)];
-                        lviItem.SubItems[2].Text = lviItem.SubItems[1].Text;
-                        lviItem.SubItems[3].Text = lviItem.SubItems[1].Text;
+                        lviItem.SubItems[(int) IndexesEnum.ActualValue].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, lviItem.SubItems[(int) IndexesEnum.ValueName].Text)];
+                        lviItem.SubItems[(int) IndexesEnum.Min].Text = lviItem.SubItems[(int) IndexesEnum.ActualValue].Text;
+                        lviItem.SubItems[(int) IndexesEnum.Max].Text = lviItem.SubItems[(int) IndexesEnum.ActualValue].Text;
                         _firstCheck = false;
                     }
                 }
@@ -605,39 +606,39 @@ namespace CLMDevice
                 foreach (ListViewItem lviItem in _deviceControl.OverviewList.Items)
                 {
                     lviItem.UseItemStyleForSubItems = false;
-                    if (!lviItem.SubItems[0].Text.Equals("DateTime"))
+                    if (!lviItem.SubItems[(int) IndexesEnum.ValueName].Text.Equals("DateTime"))
                     {
-                        lviItem.SubItems[1].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, lviItem.SubItems[0].Text)];
-                        overMinValue = Convert.ToDouble(lviItem.SubItems[2].Text);
-                        overMaxValue = Convert.ToDouble(lviItem.SubItems[3].Text);
-                        value = Convert.ToDouble(lviItem.SubItems[1].Text);
+                        lviItem.SubItems[(int) IndexesEnum.ActualValue].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, lviItem.SubItems[(int) IndexesEnum.ValueName].Text)];
+                        overMinValue = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.Min].Text);
+                        overMaxValue = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.Max].Text);
+                        value = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.ActualValue].Text);
 
                         if (value < overMinValue)
                         {
-                            lviItem.SubItems[2].Text = value.ToString();
+                            lviItem.SubItems[(int) IndexesEnum.Min].Text = value.ToString();
                         }
                         if (value > overMaxValue)
                         {
-                            lviItem.SubItems[3].Text = value.ToString();
+                            lviItem.SubItems[(int) IndexesEnum.Max].Text = value.ToString();
                         }
 
                         try
                         {
-                            if (_dcOfValues.ContainsKey(lviItem.SubItems[0].Text))
+                            if (_dcOfValues.ContainsKey(lviItem.SubItems[(int) IndexesEnum.ValueName].Text))
                             {
-                                value = Convert.ToDouble(lviItem.SubItems[1].Text);
-                                minValue = _dcOfValues[lviItem.SubItems[0].Text].MinValue;
-                                maxValue = _dcOfValues[lviItem.SubItems[0].Text].MaxValue;
+                                value = Convert.ToDouble(lviItem.SubItems[(int) IndexesEnum.ActualValue].Text);
+                                minValue = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MinValue;
+                                maxValue = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MaxValue;
 
                                 if (value < minValue)
                                 {
-                                    lviItem.SubItems[1].BackColor = _dcOfValues[lviItem.SubItems[0].Text].MinColor;
+                                    lviItem.SubItems[(int) IndexesEnum.ActualValue].BackColor = _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MinColor;
                                 }
                                 else
                                 {
-                                    lviItem.SubItems[1].BackColor = value > maxValue
-                                                                        ? _dcOfValues[lviItem.SubItems[0].Text].MaxColor
-                                                                        : _dcOfValues[lviItem.SubItems[0].Text].BtwColor;
+                                    lviItem.SubItems[(int) IndexesEnum.ActualValue].BackColor = value > maxValue
+                                                                        ? _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].MaxColor
+                                                                        : _dcOfValues[lviItem.SubItems[(int) IndexesEnum.ValueName].Text].BtwColor;
                                 }
                             }
                         }

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Diagnostics;
+using CLMDevice.Enums;
 using CLMDevice.Interfaces;
 using ZedGraph;
 
@@ -153,15 +154,15 @@ namespace CLMDevice
 		{
 			// Only a click on the current-value column with a row selected opens the threshold
 			// dialog.
-			if (e.Column != 1 ||
+			if (e.Column != (int)IndexesEnum.ActualValue ||
 			    _deviceControl.OverviewList.SelectedItems.Count == 0) return;
 			var thresholdForm = new ThresholdForm();
-			if(_dcOfValues.ContainsKey(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text))
+			if(_dcOfValues.ContainsKey(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text))
 			{
-				thresholdForm.FillPreviousValues(_dcOfValues[_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text]);
-				thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text;
+				thresholdForm.FillPreviousValues(_dcOfValues[_deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text]);
+				thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text;
 			}
-			thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text;
+			thresholdForm.Text = _deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text;
 			thresholdForm.ShowDialog();
 			double minValue;
 			// Commas are expected as the decimal mark; unparsable input becomes 0 for that limit.
@@ -175,15 +176,15 @@ namespace CLMDevice
 				maxValue = 0;
 			}
 			// Remove then Add replaces any previous thresholds for this channel.
-			_dcOfValues.Remove(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text);
-			_dcOfValues.Add(_deviceControl.OverviewList.SelectedItems[0].SubItems[0].Text, 
+			_dcOfValues.Remove(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text);
+			_dcOfValues.Add(_deviceControl.OverviewList.SelectedItems[0].SubItems[(int)IndexesEnum.ValueName].Text, 
 				new ThresholdValue(thresholdForm.MaxColor, thresholdForm.MinColor, thresholdForm.BtwColor, minValue, maxValue, thresholdForm.IsShow));
 		}
 
 		private void OverViewList_ItemChecked(object sender, ItemCheckedEventArgs e)
 		{
 			// Channels that never received a value are kept unchecked and cannot be plotted.
-			if(e.Item.SubItems[1].Text == "---")
+			if(e.Item.SubItems[(int)IndexesEnum.ActualValue].Text == "---")
 			{
 				e.Item.Checked = false;
 				return;
@@ -191,17 +192,17 @@ namespace CLMDevice
 			
 			if(e.Item.Checked)
 			{
-				if (!_graphValueList.Contains(e.Item.SubItems[0].Text))
+				if (!_graphValueList.Contains(e.Item.SubItems[(int)IndexesEnum.ValueName].Text))
 				{
-					_graphValueList.Add(e.Item.SubItems[0].Text);
+					_graphValueList.Add(e.Item.SubItems[(int)IndexesEnum.ValueName].Text);
 					_deviceControl.OverviewList.FocusedItem = e.Item;
 					e.Item.Selected = true;
 				}
 			}
 			else
-				if(_graphValueList.Contains(e.Item.SubItems[0].Text))
+				if(_graphValueList.Contains(e.Item.SubItems[(int)IndexesEnum.ValueName].Text))
 				{
-					_graphValueList.Remove(e.Item.SubItems[0].Text);
+					_graphValueList.Remove(e.Item.SubItems[(int)IndexesEnum.ValueName].Text);
 				}
 			// The timestamp cannot be plotted as a value channel.
 			if(_graphValueList.Contains("DateTime"))
@@ -276,17 +277,17 @@ namespace CLMDevice
 				{
 					item.UseItemStyleForSubItems = false;
 
-					if (!item.SubItems[0].Text.Equals("DateTime"))
+					if (!item.SubItems[(int)IndexesEnum.ValueName].Text.Equals("DateTime"))
 					{
-						int index = _conReader.GetBlockIndex(DeviceRealName, item.SubItems[0].Text);
+						int index = _conReader.GetBlockIndex(DeviceRealName, item.SubItems[(int)IndexesEnum.ValueName].Text);
 						// Indexes past the end of a short line leave the row at its earlier text
 						// rather than throwing.
 						if (index < strDataArray.Length)
 						{
-							item.SubItems[1].Text = strDataArray[index];
+							item.SubItems[(int)IndexesEnum.ActualValue].Text = strDataArray[index];
 						}
-						item.SubItems[2].Text = item.SubItems[1].Text;
-						item.SubItems[3].Text = item.SubItems[1].Text;
+						item.SubItems[(int)IndexesEnum.Min].Text = item.SubItems[(int)IndexesEnum.ActualValue].Text;
+						item.SubItems[(int)IndexesEnum.Max].Text = item.SubItems[(int)IndexesEnum.ActualValue].Text;
 						_firstCheck = false;
 					}
 				}
@@ -297,43 +298,43 @@ namespace CLMDevice
 				{
 					// Rows still showing "---" are skipped entirely, so their min, max and colour
 					// are never updated.
-					if (item.SubItems[2].Text == "---" || item.SubItems[3].Text == "---" || item.SubItems[1].Text == "---")
+					if (item.SubItems[(int)IndexesEnum.Min].Text == "---" || item.SubItems[(int)IndexesEnum.Max].Text == "---" || item.SubItems[(int)IndexesEnum.ActualValue].Text == "---")
 						continue;
 					item.UseItemStyleForSubItems = false;
 
-					if (item.SubItems[0].Text.Equals("DateTime")) continue;
+					if (item.SubItems[(int)IndexesEnum.ValueName].Text.Equals("DateTime")) continue;
 					// Unlike the first pass, this index is not range-checked; an out-of-range
 					// index throws and is caught by the caller's Invoke try.
-					item.SubItems[1].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, item.SubItems[0].Text)];
-					double minvalue = Convert.ToDouble(item.SubItems[2].Text);
-					double maxvalue = Convert.ToDouble(item.SubItems[3].Text);
+					item.SubItems[(int)IndexesEnum.ActualValue].Text = strDataArray[_conReader.GetBlockIndex(DeviceRealName, item.SubItems[(int)IndexesEnum.ValueName].Text)];
+					double minvalue = Convert.ToDouble(item.SubItems[(int)IndexesEnum.Min].Text);
+					double maxvalue = Convert.ToDouble(item.SubItems[(int)IndexesEnum.Max].Text);
 
-					if (item.SubItems[1].Text == "---") continue;
-					double value = Convert.ToDouble(item.SubItems[1].Text);
+					if (item.SubItems[(int)IndexesEnum.ActualValue].Text == "---") continue;
+					double value = Convert.ToDouble(item.SubItems[(int)IndexesEnum.ActualValue].Text);
 					if (value < minvalue)
 					{
-						item.SubItems[2].Text = string.Concat(value);
+						item.SubItems[(int)IndexesEnum.Min].Text = string.Concat(value);
 					}
 					if (value > maxvalue)
 					{
-						item.SubItems[3].Text = string.Concat(value);
+						item.SubItems[(int)IndexesEnum.Max].Text = string.Concat(value);
 					}
 					// Colour is chosen against user thresholds: below min uses MinColor, above max
 					// MaxColor, otherwise BtwColor.
 					try
 					{
-						if (_dcOfValues.ContainsKey(item.SubItems[0].Text))
+						if (_dcOfValues.ContainsKey(item.SubItems[(int)IndexesEnum.ValueName].Text))
 						{
-							value = Convert.ToDouble(item.SubItems[1].Text);
-							var tempMinVal = _dcOfValues[item.SubItems[0].Text].MinValue;
-							var tempMaxVal = _dcOfValues[item.SubItems[0].Text].MaxValue;
+							value = Convert.ToDouble(item.SubItems[(int)IndexesEnum.ActualValue].Text);
+							var tempMinVal = _dcOfValues[item.SubItems[(int)IndexesEnum.ValueName].Text].MinValue;
+							var tempMaxVal = _dcOfValues[item.SubItems[(int)IndexesEnum.ValueName].Text].MaxValue;
 							if (value < tempMinVal)
 							{
-								item.SubItems[1].BackColor = _dcOfValues[item.SubItems[0].Text].MinColor;
+								item.SubItems[(int)IndexesEnum.ActualValue].BackColor = _dcOfValues[item.SubItems[(int)IndexesEnum.ValueName].Text].MinColor;
 							}
 							else
 							{
-								item.SubItems[1].BackColor = value > tempMaxVal ? _dcOfValues[item.SubItems[0].Text].MaxColor : _dcOfValues[item.SubItems[0].Text].BtwColor;
+								item.SubItems[(int)IndexesEnum.ActualValue].BackColor = value > tempMaxVal ? _dcOfValues[item.SubItems[(int)IndexesEnum.ValueName].Text].MaxColor : _dcOfValues[item.SubItems[(int)IndexesEnum.ValueName].Text].BtwColor;
 							}
 						}
 					}
