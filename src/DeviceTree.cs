@@ -20,7 +20,7 @@ namespace CLMDevice
         /// Set while editing the selected device's settings and cleared when a device is added;
         /// while set, SelectLastNode leaves the selection alone.
         /// </summary>
-        private bool set;
+        private bool _editingSettings;
 
         public DeviceTree(TreeView deviceTree, ConfigReader configReader, ILanguageChangeSource languageSource)
         {
@@ -163,7 +163,7 @@ namespace CLMDevice
         public void SetSettingsForSelectedDevice(BaseDeviceInfo baseDeviceInfo)
         {
             // Set before the checks, so it stays set even when a duplicate check throws.
-            set = true;
+            _editingSettings = true;
 
             // The selected node is excluded so that saving a device under its current name or log
             // file does not clash with itself.
@@ -326,7 +326,7 @@ namespace CLMDevice
         {
             // Skipped during a settings edit so the edited device stays selected instead of
             // jumping to the last node.
-            if (set)
+            if (_editingSettings)
                 return;
             if (_deviceTree.Nodes.Count > 0)
             {
@@ -444,14 +444,14 @@ namespace CLMDevice
         public void AddDevice(RS232DeviceInfo deviceInfo)
         {
             // Clearing the flag lets SelectLastNode jump to the newly added device again.
-            set = false;
+            _editingSettings = false;
             AddRS232Device(deviceInfo.DeviceName, deviceInfo.ComPort, deviceInfo.BaudRate, deviceInfo.Model, deviceInfo.LogFileName);
         }
 
     
         public void AddDevice(TcpDeviceInfo deviceInfo)
         {
-            set = false;
+            _editingSettings = false;
             AddTcpDevice(deviceInfo.DeviceName,deviceInfo.IPAddress,deviceInfo.TimerInterval, deviceInfo.Model, deviceInfo.LogFileName, deviceInfo.GenerateFile, deviceInfo.Port);
         }
 

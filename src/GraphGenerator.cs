@@ -45,7 +45,7 @@ namespace CLMDevice
 		/// Is true when samples come with timestamps, and chooses the tooltip format used in
 		/// MyPointValueHandler.
 		/// </summary>
-		private bool bCheck = true;
+		private bool _hasTimestamps = true;
 		/// <summary>
 		/// constructor for  GraphGeneretor
 		/// </summary>
@@ -96,7 +96,7 @@ namespace CLMDevice
 			{
 				// With timestamps the tooltip shows the full date and the value; otherwise it
 				// shows the X counter and the value.
-				return bCheck ? ((XDate)dateValuesArrayList[iPt]).DateTime.ToString("F") + " " + pt.Y : pt.X + "         "+pt.Y;
+				return _hasTimestamps ? ((XDate)dateValuesArrayList[iPt]).DateTime.ToString("F") + " " + pt.Y : pt.X + "         "+pt.Y;
 			}
 			catch(Exception ex)
 			{
@@ -182,7 +182,7 @@ namespace CLMDevice
 		/// <param name="date">to get the tooltip values</param>
 		public void CreateGraph(double[] doubleArray, XDate date)
 		{
-			bCheck = true;
+			_hasTimestamps = true;
 			myPane = _zedGraphControl.GraphPane;
 			// The label is added before the counter is incremented, so the label for sample n sits
 			// at index n-1.
@@ -230,7 +230,7 @@ namespace CLMDevice
 		{
 			// Without timestamps the tooltip falls back to the X counter, and the X labels are
 			// left unchanged.
-			bCheck = false;
+			_hasTimestamps = false;
 		
 			GraphPane myPane = _zedGraphControl.GraphPane;
 			_iPointCounter++;

@@ -43,7 +43,7 @@ namespace CLMDevice
         private readonly ArrayList _dataArrayList;
         [NonSerialized]
         private readonly SerialPort _serialPort;
-        private bool bColumn;
+        private bool _writeHeader;
         private bool bstart;
         private bool _firstCheck;
         private readonly List<string> GraphValueList;
@@ -71,7 +71,7 @@ namespace CLMDevice
             _comPort = port;
             _conReader = conReader;
             DeviceType = deviceType;
-            bColumn = true;
+            _writeHeader = true;
             _deviceControl = new DeviceUCtrl();
             languageChangeSource.LanguageChangedEvent += _deviceControl.LanguageChangedHandler;
             GraphValueList = new List<string>();
@@ -668,7 +668,7 @@ namespace CLMDevice
                                 File.AppendAllText(_strCSVFileName ?? "",
                                                    String.Format("{0}{1}", _deviceControlHelper.GetColumnNames()
                                                                  , Environment.NewLine));
-                                bColumn = false;
+                                _writeHeader = false;
                             }
                             // The record is written as received, before it is parsed. A record
                             // too short to plot is still logged.
@@ -685,13 +685,13 @@ namespace CLMDevice
                         // The first field is expected to be "day.month.year hour:minute:second",
                         // or the same with '/' in the date. For example "05.03.2024 14:07:09"
                         // gives year 2024, month 3, day 5, 14:07:09.
-                        string[] sd1 = strDataArray[0].Split(' ');
-                        if (sd1[0].Contains("/"))
+                        string[] dateAndTime = strDataArray[0].Split(' ');
+                        if (dateAndTime[0].Contains("/"))
                         {
                             serDelemiter = '/';
                         }
-                        string[] spLine = sd1[0].Split(serDelemiter);
-                        string[] spLineTime = sd1[1].Split(':');
+                        string[] spLine = dateAndTime[0].Split(serDelemiter);
+                        string[] spLineTime = dateAndTime[1].Split(':');
                         // XDate takes year, month, day, hour, minute, second, so the split date
                         // parts are passed in reverse order.
                         var date = new XDate(Convert.ToInt32(spLine[2]), Convert.ToInt32(spLine[1]),
@@ -750,12 +750,12 @@ namespace CLMDevice
                         {
                             // The first logged reading of a session writes the header line
                             // before the reading, unless the file exists already.
-                            if (bColumn && !File.Exists(_strCSVFileName))
+                            if (_writeHeader && !File.Exists(_strCSVFileName))
                             {
                                 File.AppendAllText(_strCSVFileName ?? "",
                                                    String.Format("{0}{1}", _deviceControlHelper.GetColumnNames()
                                                                  , Environment.NewLine));
-                                bColumn = false;
+                                _writeHeader = false;
                             }
                             File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", data, Environment.NewLine));
                         }
@@ -885,12 +885,12 @@ namespace CLMDevice
             }
             if (!string.IsNullOrEmpty(_strCSVFileName))
             {
-                if (bColumn && !File.Exists(_strCSVFileName))
+                if (_writeHeader && !File.Exists(_strCSVFileName))
                 {
                     File.AppendAllText(_strCSVFileName ?? "",
                                        String.Format("{0}{1}", _deviceControlHelper.GetColumnNames()
                                                      , Environment.NewLine));
-                    bColumn = false;
+                    _writeHeader = false;
                 }
                 File.AppendAllText(_strCSVFileName ?? "", String.Format("{0}{1}", strAllData, Environment.NewLine));
             }

@@ -46,7 +46,7 @@ namespace CLMDevice
 		private readonly string _getDataCommand = "get data";
 		private string _logFileName = string.Empty;
 		private bool _firstCheck = true;
-		private bool bColumn = true;
+		private bool _writeHeader = true;
 		 private readonly Dictionary<string, float> _offsetValues = new Dictionary<string, float>()
 		                                 	{
 		                                 		{"OUT1", 0},
@@ -105,7 +105,7 @@ namespace CLMDevice
 			StreamReader fileStreamReader = null;
 			if(File.Exists(fileName))
 			{
-				bColumn = false;
+				_writeHeader = false;
                 try
                 {
 				     // The stream is opened read/write with no sharing; if another program holds
@@ -118,11 +118,11 @@ namespace CLMDevice
                      if (fileContentLines.Length > 0)
                      {
                          // Reads columnsOnFile[0..4]; a header with fewer than five names throws,
-                         // which the empty catch swallows with bColumn already false.
+                         // which the empty catch swallows with _writeHeader already false.
                          for (int i = 0; i < 5; i++)
                          {
                              if (!fileContentLines[0].Contains(columnsOnFile[i])) continue;
-                             bColumn = false;
+                             _writeHeader = false;
                              break;
                          }
                      }
@@ -141,7 +141,7 @@ namespace CLMDevice
 			}
 			else
 			{
-				bColumn = true;
+				_writeHeader = true;
 			}
 			
 		}
@@ -450,16 +450,16 @@ namespace CLMDevice
 					_logFileName = Path.Combine(_dirName, logFileName);
 					if (_tempFileName != _logFileName)
 					{
-						bColumn = true;
+						_writeHeader = true;
 						_tempFileName = _logFileName;
 					}
 				}
 				if (string.IsNullOrEmpty(_logFileName)) return;
 				// A new file gets the header before the first line.
-				if (bColumn )
+				if (_writeHeader )
 				{
 					File.AppendAllText(_logFileName, _deviceControlHelper.GetColumnNames() + "\n");
-					bColumn = false;
+					_writeHeader = false;
 				}
 				File.AppendAllText(_logFileName, data + "\n");
 			}
