@@ -56,7 +56,7 @@ namespace CLMDevice
         /// <summary>
         /// The index of the save rate choice with the given interval, or 0 when there is none.
         /// </summary>
-        public static int GetTimeString(int interval)
+        public static int GetTimeIndex(int interval)
         {
             for (int index = 0; index < TimeIntervals.Length; index++)
             {

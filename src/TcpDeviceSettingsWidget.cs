@@ -145,9 +145,9 @@ namespace CLMDevice
             // When the address is not in the list, nothing in the box gets selected.
             cmbIP.SelectedItem = tcpDeviceInfo.IPAddress;
             txtPort.Text = tcpDeviceInfo.Port.ToString();
-            // Items is indexed by whatever GetTimeString returns, so the interval must map to an
+            // Items is indexed by whatever GetTimeIndex returns, so the interval must map to an
             // item the combo box can resolve.
-            cbSaveRate.SelectedItem = cbSaveRate.Items[DeviceControlHelper.GetTimeString(tcpDeviceInfo.TimerInterval)];
+            cbSaveRate.SelectedItem = cbSaveRate.Items[DeviceControlHelper.GetTimeIndex(tcpDeviceInfo.TimerInterval)];
             checkBoxFile.Checked = tcpDeviceInfo.GenerateFile;
         }
 
