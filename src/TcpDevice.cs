@@ -22,7 +22,7 @@ namespace CLMDevice
 	[Serializable()]
 	public class TcpDevice : Device
 	{
-		#region IP-Klasse fuer serielle Kommunikation
+		#region IP-Klasse fuer TCP-Kommunikation
 		
 		// instance variables
 		private string _ipAddress;
