@@ -235,9 +235,8 @@ namespace CLMDevice
         /// </summary>
         private TcpDevice getNewDevice(TcpDeviceInfo deviceInfo)
         {
-            var device = new TcpDevice(deviceInfo.DeviceName, deviceInfo.IPAddress, deviceInfo.TimerInterval,
+            return new TcpDevice(deviceInfo.DeviceName, deviceInfo.IPAddress, deviceInfo.TimerInterval,
                                      deviceInfo.Model, deviceInfo.LogFileName, _configReader, deviceInfo.GenerateFile, DeviceType.Remote, _languageSource,deviceInfo.Port);
-            return device;
         }
 
         private void setDeviceInfo(RS232Device device, RS232DeviceInfo deviceInfo)
@@ -265,14 +264,13 @@ namespace CLMDevice
 
         private RS232Device getNewDevice(RS232DeviceInfo deviceInfo)
         {
-            var device = new RS232Device(deviceInfo.DeviceName, deviceInfo.ComPort, deviceInfo.BaudRate,
+            return new RS232Device(deviceInfo.DeviceName, deviceInfo.ComPort, deviceInfo.BaudRate,
                                        deviceInfo.Model, deviceInfo.LogFileName, _configReader, DeviceType.Local, _languageSource);
-            return device;
         }
 
         private BaseDeviceInfo getDeviceInfo(TcpDevice device)
         {
-            var deviceInfo = new TcpDeviceInfo
+            return new TcpDeviceInfo
                                  {
                                      DeviceName = device.DeviceName,
                                      GenerateFile = device.GenerateFile,
@@ -282,12 +280,11 @@ namespace CLMDevice
                                      TimerInterval = device.TimerInterval,
                                      Port = device.Port
                                  };
-            return deviceInfo;
         }
 
         private BaseDeviceInfo getDeviceInfo(RS232Device device)
         {
-            var deviceInfo = new RS232DeviceInfo
+            return new RS232DeviceInfo
             {
                 BaudRate = device.BaudRate,
                 ComPort = device.Comport,
@@ -295,7 +292,6 @@ namespace CLMDevice
                 LogFileName = device.FileName,
                 Model = device.DeviceRealName
             };
-            return deviceInfo;
         }
 
         /// <summary>

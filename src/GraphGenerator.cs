@@ -194,11 +194,8 @@ namespace CLMDevice
 			myPane.XAxis.Scale.FontSpec.Angle = 40.0f;	//rotation angle of the x axix value
 			int i = 0;
 			
-			foreach (double t in doubleArray)
+			foreach (double y in doubleArray)
 			{
-				double y = t;
-
-
                 if (ppList[i] == null)
                     ppList[i] = new PointPairList();
 
@@ -237,10 +234,8 @@ namespace CLMDevice
 			
             myPane.XAxis.Scale.FontSpec.Angle = 40.0f;	//rotation angle of the x axix value
 			int i = 0;
-			foreach (double t in doubleArray)
+			foreach (double y in doubleArray)
 			{
-				double y = t;	
-		
                 if (ppList[i] == null)
 				    ppList[i] = new PointPairList();
                 

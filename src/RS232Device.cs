@@ -282,17 +282,15 @@ namespace CLMDevice
         {
             _deviceControl.DataListView.Columns.Clear();
             ArrayList columnHeaders = new ArrayList();
-            ColumnHeader tempcolumnHeader;
             // One column per configured value. DisplayIndex comes from the configured block index,
             // so the display order follows the position in the data record.
             foreach (DataStorage dt in _conReader.GetDeviceInfo(DeviceRealName).ListOfValues)
             {
-                tempcolumnHeader = new ColumnHeader
+                columnHeaders.Add(new ColumnHeader
                 {
                     DisplayIndex = _conReader.GetBlockIndex(DeviceRealName, dt.DataName),
                     Text = dt.DataName
-                };
-                columnHeaders.Add(tempcolumnHeader);
+                });
             }
             _deviceControl.DataListView.Columns.AddRange((ColumnHeader[]) columnHeaders.ToArray(typeof (ColumnHeader)));
         }
@@ -1005,16 +1003,13 @@ namespace CLMDevice
                 {
                     _deviceControl.DataListView.Columns.Clear();
                     var columnHeaders = new List<ColumnHeader>();
-                    ColumnHeader _tempcolumnHeader;
                     foreach (string s1 in _dcCLT313.Keys)
                     {
-                        _tempcolumnHeader = new ColumnHeader()
+                        columnHeaders.Add(new ColumnHeader()
                                                 {
                                                     DisplayIndex = _dcCLT313[s1].BlockIndex,
                                                     Text = _dcCLT313[s1].DataName
-                                                };
-
-                        columnHeaders.Add(_tempcolumnHeader);
+                                                });
                     }
                     _deviceControl.DataListView.Columns.AddRange(columnHeaders.ToArray());
                 };
@@ -1026,12 +1021,9 @@ namespace CLMDevice
         {
             var columnHeaders = new List<ColumnHeader>();
 
-            ColumnHeader _tempcolumnHeader;
-
             foreach (string s1 in _dcCLT313.Keys)
             {
-                _tempcolumnHeader = new ColumnHeader { Text = s1 };
-                columnHeaders.Add(_tempcolumnHeader);
+                columnHeaders.Add(new ColumnHeader { Text = s1 });
             }
             _deviceControl.DataListView.Columns.AddRange(columnHeaders.ToArray());
         }
@@ -1085,8 +1077,7 @@ namespace CLMDevice
                         {
                             Trace.WriteLine(exception.Message);
                         }
-                        string str = new string(readChar);
-                        _readString += str;
+                        _readString += new string(readChar);
 
                         // A frame ends with "\r\n\f". Splitting on form feed leaves any trailing
                         // partial frame as the last element, which the loop does not parse.

@@ -401,8 +401,6 @@ namespace CLMDevice
 		}
 		public void TextDisplay(string data)
 		{
-			var dataArray = new List<object>();
-			dataArray.Clear();
 			try
 			{
                         // RemoveEmptyEntries drops empty fields, so a reply with a missing value
@@ -493,16 +491,14 @@ namespace CLMDevice
 		private void CreateDataColumns()
 		{
 			_deviceControl.DataListView.Columns.Clear();
-			var dataColoumn = new ColumnHeader {DisplayIndex = 0, Text = Constants.DateTime};
-			_deviceControl.DataListView.Columns.Add(dataColoumn);
+			_deviceControl.DataListView.Columns.Add(new ColumnHeader {DisplayIndex = 0, Text = Constants.DateTime});
 			foreach (var data in _conReader.GetDeviceInfo(DeviceRealName).ListOfValues)
 			{
-				var dataColoumn1 = new ColumnHeader
+				_deviceControl.DataListView.Columns.Add(new ColumnHeader
 				{
 					DisplayIndex = (_conReader.GetBlockIndex(DeviceRealName, data.DataName) + 1),
 					Text = data.DataName
-				};
-				_deviceControl.DataListView.Columns.Add(dataColoumn1);
+				});
 			}
 
 		}
