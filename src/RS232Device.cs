@@ -688,13 +688,13 @@ namespace CLMDevice
                         {
                             serDelemiter = '/';
                         }
-                        string[] spLine = dateAndTime[0].Split(serDelemiter);
-                        string[] spLineTime = dateAndTime[1].Split(':');
+                        string[] dateParts = dateAndTime[0].Split(serDelemiter);
+                        string[] timeParts = dateAndTime[1].Split(':');
                         // XDate takes year, month, day, hour, minute, second, so the split date
                         // parts are passed in reverse order.
-                        var date = new XDate(Convert.ToInt32(spLine[2]), Convert.ToInt32(spLine[1]),
-                                             Convert.ToInt32(spLine[0]), Convert.ToInt32(spLineTime[0]),
-                                             Convert.ToInt32(spLineTime[1]), Convert.ToInt32(spLineTime[2]));
+                        var date = new XDate(Convert.ToInt32(dateParts[2]), Convert.ToInt32(dateParts[1]),
+                                             Convert.ToInt32(dateParts[0]), Convert.ToInt32(timeParts[0]),
+                                             Convert.ToInt32(timeParts[1]), Convert.ToInt32(timeParts[2]));
 
                         foreach (string s in GraphValueList.ToArray())
                         {
